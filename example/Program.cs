@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The start: the host that loads "Main Menu" (or the scene named as the argument), runs frames and
+/// feeds the commands read from stdin, then runs on for a few seconds and stops.
+/// </summary>
+public static class Program {
+	public static void Main (string[] args) {
+		Engine.Reset ();
+		Scenes.RegisterAll ();
+		PlayerPrefs.Load ("playerprefs.txt");
+		Engine.Load (args.Length > 0 ? args [0] : "Main Menu");
+		Engine.Step ();
+		string line;
+		while (!Engine.quit && (line = Console.ReadLine ()) != null)
+			Driver.Run (line);
+		Engine.Run (3f);
+	}
+}
