@@ -10,7 +10,10 @@ public static class Program {
 		Engine.Reset ();
 		Scenes.RegisterAll ();
 		PlayerPrefs.Load ("playerprefs.txt");
-		Engine.Load (args.Length > 0 ? args [0] : "Main Menu");
+		string scene = args.Length > 0 ? args [0] : "Main Menu";
+		// No scene of the game opens the store: started by the host, it stands where the main menu would open it.
+		GameConstants.comeToStoreFromMainMenu = scene == "Store";
+		Engine.Load (scene);
 		Engine.Step ();
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine ()) != null)

@@ -41,7 +41,7 @@ public class StoreManager : MonoBehaviour {
 		if (GameConstants.comeToStoreFromMainMenu) 
 			{
 				GameConstants.comeToStoreFromMainMenu = false;
-				Application.LoadLevel ("MainMenu");	
+				Application.LoadLevel ("Main Menu");	
 			}else{
 				Application.LoadLevel ("GunSelection");	
 			}
