@@ -16,7 +16,7 @@ public static class Driver {
 		if (words.Length == 0 || words [0].StartsWith ("#"))
 			return;
 		string command = words [0];
-		string[] args = Join (words.Skip (1).ToArray (), command == "drag" ? 2 : command == "call" ? -1 : 0);
+		string[] args = Join (words.Skip (1).ToArray (), command == "drag" || command == "swipe" ? 2 : command == "call" ? -1 : 0);
 		GameObject target = null;
 		if (command == "click" || command == "tap" || command == "drag" || command == "show" || command == "call") {
 			target = args.Length > 0 ? Engine.Find (args [0]) : null;

@@ -19,6 +19,7 @@ public class JoyStickFPSController : MonoBehaviour {
 	public int hitPower = 100;
 	public EnemyManager enemyManager;
 	public TrainController trainController;
+	public TargetManager targetManager;
 	/** For adding the effects */
 	public HudCameraScript hudCameraScript;
 	
@@ -108,6 +109,8 @@ public class JoyStickFPSController : MonoBehaviour {
 				Debug.Log(hit.collider.gameObject.name + "    Distance :   "   + Vector3.Distance(hit.point, temp.transform.position));
 
 				enemyManager.updateEnemyHealth(hitPower, hit);
+			} else if(hit.collider.gameObject.tag == "Target") {
+				targetManager.targetHit(hit);
 			}
 		}
 	}
