@@ -136,6 +136,13 @@ public class HudCameraScript : MonoBehaviour
 	void Start () 
 	{	
 		Debug.Log ("Hud Camera Script");
+		mAudioSource2 = gameObject.AddComponent<AudioSource> ();
+		startTimer = new Timer ();
+		endTimer = new Timer ();
+		hornTimer = new Timer ();
+		pauseResumeButton.GetComponent<DialogButton> ().TouchDown_Click_Event += new Action<GameObject> (pauseMenuButtonClicked);
+		pauseRestartButton.GetComponent<DialogButton> ().TouchDown_Click_Event += new Action<GameObject> (pauseMenuButtonClicked);
+		pauseMainMenuButton.GetComponent<DialogButton> ().TouchDown_Click_Event += new Action<GameObject> (pauseMenuButtonClicked);
 		
 		setLevelValues ();
 		// This must follow setLevelValues so totalTime holds the starting budget and the bar ratio
@@ -518,6 +525,16 @@ public class HudCameraScript : MonoBehaviour
 		
 	}
 	
+	public void pauseMenuButtonClicked(GameObject sender)
+	{
+		resumeFunction ();
+		if (sender == pauseRestartButton) {
+			Application.LoadLevel ("Level_1");
+		} else if (sender == pauseMainMenuButton) {
+			Application.LoadLevel ("Main Menu");
+		}
+	}
+	
 	/*******************************************************************************/
 	//	Target Objective Dialogs
 	//////////////////////////////////////////////////////	
@@ -646,6 +663,11 @@ public class HudCameraScript : MonoBehaviour
 	{
 		objectiveCheck.SetActive(true);
 		iTween.MoveTo(objectiveDialog, iTween.Hash("y", (objectiveDialog.transform.position.y+5), "easeType", iTween.EaseType.easeOutBack, "loopType", "none", "time",1.0, "oncomplete", "hideObjectiveBar", "oncompletetarget", gameObject));
+	}
+	
+	public void showNextObjective()
+	{
+		iTween.MoveTo(objectiveDialog, iTween.Hash("y", (objectiveDialog.transform.position.y+5), "easeType", iTween.EaseType.easeOutBack, "loopType", "none", "time",1.0, "oncomplete", "hideNextObjective", "oncompletetarget", gameObject));
 	}
 	
 	public void hideNextObjective()

@@ -81,6 +81,7 @@ public class ObjectiveScreenScript : MonoBehaviour {
 		// Each call adds another handler, so enabling the screen twice makes one press start the
 		// level twice.
 		playButton.GetComponent<DialogButton>().TouchDown_Click_Event += new System.Action<GameObject>(beginButtonClicked);
+		backButton.GetComponent<DialogButton>().TouchDown_Click_Event += new System.Action<GameObject>(backButtonClicked);
 	}
 	
 	public void enableObjectiveScreen() {

@@ -45,6 +45,9 @@ namespace UnityEngine {
 	public class Animation : Behaviour, IEnumerable {
 		public AnimationClip clip;
 		public WrapMode wrapMode;
+		/// <summary>Plays the default clip when its object first becomes active; off unless a scene turns it on.</summary>
+		public bool playAutomatically;
+		internal bool autoPlayed;
 		List<AnimationState> states = new List<AnimationState> ();
 
 		public void AddClip (AnimationClip newClip, string newName) {
@@ -140,6 +143,7 @@ namespace UnityEngine {
 			Animation a = (Animation)source;
 			clip = a.clip;
 			wrapMode = a.wrapMode;
+			playAutomatically = a.playAutomatically;
 			enabled = a.enabled;
 			states = a.states.Select (s => new AnimationState { clip = s.clip, speed = s.speed, wrapMode = s.wrapMode }).ToList ();
 		}

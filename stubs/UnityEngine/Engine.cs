@@ -224,6 +224,10 @@ namespace UnityEngine {
 			foreach (Component c in g.components.ToList ())
 				if (c is MonoBehaviour && g.activeInHierarchy)
 					Wake ((MonoBehaviour)c);
+				else if (c is Animation && ((Animation)c).playAutomatically && !((Animation)c).autoPlayed) {
+					((Animation)c).autoPlayed = true;
+					((Animation)c).Play ();
+				}
 			foreach (Transform child in g.transform.children.ToList ())
 				if (child.gameObject.activeInHierarchy)
 					WakeObject (child.gameObject);
