@@ -54,13 +54,7 @@ namespace UnityEngine {
 		}
 
 		public static void Reset () {
-			foreach (GameObject g in objects)
-				g.destroyed = true;
-			objects = new List<GameObject> ();
-			routines.Clear ();
-			invokes.Clear ();
-			destroys.Clear ();
-			contacts.Clear ();
+			Unload ();
 			colliderIds.Clear ();
 			Log.Clear ();
 			PlayerPrefs.values.Clear ();
@@ -90,13 +84,7 @@ namespace UnityEngine {
 				Debug.LogError ("Level '" + scene + "' (-1) couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
-			foreach (GameObject g in objects)
-				g.destroyed = true;
-			objects = new List<GameObject> ();
-			routines.Clear ();
-			invokes.Clear ();
-			destroys.Clear ();
-			contacts.Clear ();
+			Unload ();
 			levelStart = now;
 			Application.loadedLevelName = scene;
 			Write ("scene: " + scene);
@@ -109,6 +97,16 @@ namespace UnityEngine {
 			foreach (GameObject g in objects.ToList ())
 				if (g.activeInHierarchy)
 					WakeObject (g);
+		}
+
+		static void Unload () {
+			foreach (GameObject g in objects)
+				g.destroyed = true;
+			objects = new List<GameObject> ();
+			routines.Clear ();
+			invokes.Clear ();
+			destroys.Clear ();
+			contacts.Clear ();
 		}
 
 		/// <summary>Keeps an object and its children out of the scene: only copies made by Instantiate come in.</summary>
