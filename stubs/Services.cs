@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum MoPubAdPosition { TopLeft, TopCenter, TopRight, Centered, BottomLeft, BottomCenter, BottomRight }
+public enum MoPubAdPosition { TopLeft }
 
 public static class MoPubAds {
 
@@ -12,22 +12,16 @@ public static class MoPubAds {
 	public static string _interstitialOnSelectionId = "interstitial-on-selection";
 	public static string _interstitialOnGpEndId = "interstitial-on-gameplay-end";
 
-	public static bool bannerCreated;
 	public static bool bannerHidden;
 	public static bool bannerDestroyed;
 	public static int bannersCreated;
-	public static string bannerAdUnitId;
-	public static MoPubAdPosition bannerPosition;
 	public static List<string> requestedInterstitials = new List<string> ();
 
 	public static void createBanner (string adUnitId, MoPubAdPosition position) {
 		Debug.Log ("MoPubAds.createBanner " + adUnitId + " " + position);
-		bannerCreated = true;
 		bannerHidden = false;
 		bannerDestroyed = false;
 		bannersCreated++;
-		bannerAdUnitId = adUnitId;
-		bannerPosition = position;
 	}
 
 	public static void hideBanner (bool shouldHide) {
@@ -37,7 +31,6 @@ public static class MoPubAds {
 
 	public static void destroyBanner () {
 		Debug.Log ("MoPubAds.destroyBanner");
-		bannerCreated = false;
 		bannerDestroyed = true;
 	}
 
@@ -47,12 +40,9 @@ public static class MoPubAds {
 	}
 
 	public static void Reset () {
-		bannerCreated = false;
 		bannerHidden = false;
 		bannerDestroyed = false;
 		bannersCreated = 0;
-		bannerAdUnitId = null;
-		bannerPosition = MoPubAdPosition.TopLeft;
 		requestedInterstitials.Clear ();
 	}
 }
@@ -61,22 +51,13 @@ public class FlurryAgent {
 
 	private static FlurryAgent instance = new FlurryAgent ();
 	public static FlurryAgent Instance { get { return instance; } }
-	public static List<string> loggedEvents = new List<string> ();
-	public static int endedSessions;
 
 	public void logEvent (string eventName) {
 		Debug.Log ("FlurryAgent.logEvent " + eventName);
-		loggedEvents.Add (eventName);
 	}
 
 	public void onEndSession () {
 		Debug.Log ("FlurryAgent.onEndSession");
-		endedSessions++;
-	}
-
-	public static void Reset () {
-		loggedEvents.Clear ();
-		endedSessions = 0;
 	}
 }
 

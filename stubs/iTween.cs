@@ -7,8 +7,9 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour {
 
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInSine, easeOutSine, easeInOutSine, easeOutExpo, easeInBack, easeOutBack, easeOutElastic }
-	public enum LoopType { none, loop, pingPong }
+	public enum EaseType { easeOutExpo, easeInBack, easeOutBack, easeOutElastic }
+	// Only tweens that run once: "none" is the one loop type the game asks for.
+	public enum LoopType { none }
 	private enum Kind { move, scale, rotate }
 
 	private Kind kind;
@@ -16,7 +17,6 @@ public class iTween : MonoBehaviour {
 	private Vector3 from, end;
 	private float time = 1f, delay, elapsed;
 	private EaseType easeType = EaseType.easeOutExpo;
-	private LoopType loopType = LoopType.none;
 	private string onComplete;
 	private GameObject onCompleteTarget;
 	private bool running, stopped;
@@ -60,19 +60,13 @@ public class iTween : MonoBehaviour {
 		}
 		if (a.ContainsKey ("time")) tween.time = Number (a ["time"]);
 		if (a.ContainsKey ("delay")) tween.delay = Number (a ["delay"]);
-		if (a.ContainsKey ("easetype")) tween.easeType = (EaseType)ToEnum (typeof(EaseType), a ["easetype"]);
-		if (a.ContainsKey ("looptype")) tween.loopType = (LoopType)ToEnum (typeof(LoopType), a ["looptype"]);
+		if (a.ContainsKey ("easetype")) tween.easeType = (EaseType)a ["easetype"];
 		if (a.ContainsKey ("oncomplete")) tween.onComplete = a ["oncomplete"].ToString ();
 		tween.onCompleteTarget = a.ContainsKey ("oncompletetarget") ? (GameObject)a ["oncompletetarget"] : target;
 	}
 
 	private static float Number (object value) {
 		return Convert.ToSingle (value, CultureInfo.InvariantCulture);
-	}
-
-	private static object ToEnum (Type type, object value) {
-		if (value is string) return Enum.Parse (type, (string)value, true);
-		return value;
 	}
 
 	void Update () {
@@ -87,19 +81,8 @@ public class iTween : MonoBehaviour {
 		}
 		Apply (end);
 		if (onComplete != null && onCompleteTarget != null) onCompleteTarget.SendMessage (onComplete);
-		if (loopType == LoopType.none) {
-			stopped = true;
-			Destroy (this);
-			return;
-		}
-		if (loopType == LoopType.pingPong) {
-			Vector3 swap = from;
-			from = end;
-			end = swap;
-		} else {
-			Apply (from);
-		}
-		elapsed = delay;
+		stopped = true;
+		Destroy (this);
 	}
 
 	private void Begin () {
@@ -138,13 +121,6 @@ public class iTween : MonoBehaviour {
 	private static float Ease (EaseType type, float t) {
 		const float s = 1.70158f;
 		switch (type) {
-		case EaseType.linear: return t;
-		case EaseType.easeInQuad: return t * t;
-		case EaseType.easeOutQuad: return -t * (t - 2f);
-		case EaseType.easeInOutQuad: return t < 0.5f ? 2f * t * t : -2f * t * t + 4f * t - 1f;
-		case EaseType.easeInSine: return 1f - Mathf.Cos (t * Mathf.PI / 2f);
-		case EaseType.easeOutSine: return Mathf.Sin (t * Mathf.PI / 2f);
-		case EaseType.easeInOutSine: return -0.5f * (Mathf.Cos (Mathf.PI * t) - 1f);
 		case EaseType.easeOutExpo: return 1f - Mathf.Pow (2f, -10f * t);
 		case EaseType.easeInBack: return t * t * ((s + 1f) * t - s);
 		case EaseType.easeOutBack: t = t - 1f; return t * t * ((s + 1f) * t + s) + 1f;

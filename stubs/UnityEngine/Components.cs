@@ -42,7 +42,7 @@ namespace UnityEngine {
 	}
 
 	/// <summary>Plays clips that a scene adds; an event calls its method through SendMessage when playback passes its time.</summary>
-	public class Animation : Behaviour, IEnumerable {
+	public class Animation : Behaviour {
 		public AnimationClip clip;
 		public WrapMode wrapMode;
 		/// <summary>Plays the default clip when its object first becomes active; off unless a scene turns it on.</summary>
@@ -97,18 +97,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public void Stop (string name) {
-			AnimationState s = this [name];
-			if (s != null) {
-				s.enabled = false;
-				s.time = 0;
-			}
-		}
-
-		public IEnumerator GetEnumerator () {
-			return states.ToList ().GetEnumerator ();
-		}
-
 		internal void Advance (float dt) {
 			foreach (AnimationState s in states.ToList ()) {
 				if (!s.enabled)
@@ -157,7 +145,6 @@ namespace UnityEngine {
 		public AudioClip clip;
 		public bool mute;
 		public bool loop;
-		public float volume = 1f;
 		public bool isPlaying;
 
 		public void Play () {
@@ -175,7 +162,6 @@ namespace UnityEngine {
 	}
 
 	public class AudioListener : Behaviour {
-		public static float volume = 1f;
 	}
 
 	public class TextMesh : Component {
@@ -188,7 +174,6 @@ namespace UnityEngine {
 
 	public class SpriteRenderer : Renderer {
 		public Sprite sprite;
-		public Color color = Color.white;
 	}
 
 	public sealed class Sprite : Object {

@@ -65,7 +65,6 @@ namespace UnityEngine {
 
 	public sealed class GameObject : Object {
 		public string tag = "Untagged";
-		public int layer;
 		internal bool active = true;
 		internal bool isPrefab;
 		internal readonly List<Component> components = new List<Component> ();
@@ -170,10 +169,6 @@ namespace UnityEngine {
 		public static GameObject FindGameObjectWithTag (string tag) {
 			return Engine.Live ().FirstOrDefault (g => g.tag == tag && g.activeInHierarchy);
 		}
-
-		public static GameObject FindWithTag (string tag) {
-			return FindGameObjectWithTag (tag);
-		}
 	}
 
 	public class Component : Object {
@@ -267,10 +262,6 @@ namespace UnityEngine {
 			Engine.StopCoroutines (this, methodName);
 		}
 
-		public void StopAllCoroutines () {
-			Engine.StopCoroutines (this, null);
-		}
-
 		public void Invoke (string methodName, float time) {
 			Engine.AddInvoke (this, methodName, time);
 		}
@@ -284,7 +275,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		Vector3 localPos = Vector3.zero;
 		Quaternion localRot = Quaternion.identity;
 		Vector3 localScl = Vector3.one;
@@ -334,8 +325,6 @@ namespace UnityEngine {
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
 		public Vector3 lossyScale { get { return parentTransform == null ? localScl : Vector3.Scale (parentTransform.lossyScale, localScl); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 
@@ -357,10 +346,6 @@ namespace UnityEngine {
 			return Find (path);
 		}
 
-		public IEnumerator GetEnumerator () {
-			return children.ToList ().GetEnumerator ();
-		}
-
 		public Vector3 TransformPoint (Vector3 p) {
 			Vector3 v = localPos + localRot * Vector3.Scale (localScl, p);
 			return parentTransform == null ? v : parentTransform.TransformPoint (v);
@@ -374,10 +359,6 @@ namespace UnityEngine {
 
 		public Vector3 TransformDirection (Vector3 d) {
 			return rotation * d;
-		}
-
-		public Vector3 InverseTransformDirection (Vector3 d) {
-			return Quaternion.Inverse (rotation) * d;
 		}
 
 		public void Rotate (Vector3 eulers, Space relativeTo = Space.Self) {
@@ -401,10 +382,6 @@ namespace UnityEngine {
 
 		public void Translate (Vector3 translation, Space relativeTo = Space.Self) {
 			position += relativeTo == Space.Self ? TransformDirection (translation) : translation;
-		}
-
-		public void Translate (float x, float y, float z, Space relativeTo = Space.Self) {
-			Translate (new Vector3 (x, y, z), relativeTo);
 		}
 
 		public void LookAt (Transform target) {

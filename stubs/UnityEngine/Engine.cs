@@ -72,7 +72,6 @@ namespace UnityEngine {
 			Application.loadedLevelName = "";
 			Random.InitState (1);
 			MoPubAds.Reset ();
-			FlurryAgent.Reset ();
 			AGameUtils.Reset ();
 			GoogleIAB.Reset ();
 			StoreScript.Reset ();
@@ -343,7 +342,7 @@ namespace UnityEngine {
 
 		internal static void StopCoroutines (MonoBehaviour owner, string name) {
 			foreach (Routine r in routines)
-				if (r.owner == owner && (name == null || r.name == name))
+				if (r.owner == owner && r.name == name)
 					r.done = true;
 		}
 
@@ -406,7 +405,6 @@ namespace UnityEngine {
 		static GameObject Clone (GameObject source, Transform parent, Dictionary<object, object> map, List<Component> sources) {
 			GameObject copy = new GameObject (source.name);
 			copy.tag = source.tag;
-			copy.layer = source.layer;
 			copy.active = source.active;
 			if (parent != null)
 				copy.transform.Attach (parent);
@@ -514,7 +512,6 @@ namespace UnityEngine {
 		public static float time { get { return (float)Engine.now; } }
 		public static float timeSinceLevelLoad { get { return (float)(Engine.now - Engine.levelStart); } }
 		public static float fixedDeltaTime = 0.02f;
-		public static int frameCount { get { return Engine.frame; } }
 
 		public static float timeScale {
 			get { return scale; }
@@ -544,7 +541,6 @@ namespace UnityEngine {
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
@@ -553,8 +549,6 @@ namespace UnityEngine {
 	public static class Input {
 		internal static bool held, previous, down, up;
 		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode> ();
-		static readonly HashSet<KeyCode> keysBefore = new HashSet<KeyCode> ();
-		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode> ();
 		internal static Touch[] touches = new Touch[0];
 		public static Vector3 mousePosition { get; internal set; }
 		public static int touchCount { get { return touches.Length; } }
@@ -579,18 +573,10 @@ namespace UnityEngine {
 			return keys.Contains (key);
 		}
 
-		public static bool GetKeyDown (KeyCode key) {
-			return keysDown.Contains (key);
-		}
-
 		internal static void BeginFrame () {
 			down = held && !previous;
 			up = !held && previous;
 			previous = held;
-			keysDown.Clear ();
-			keysDown.UnionWith (keys.Where (k => !keysBefore.Contains (k)));
-			keysBefore.Clear ();
-			keysBefore.UnionWith (keys);
 		}
 
 		internal static void EndFrame () {
@@ -600,8 +586,6 @@ namespace UnityEngine {
 		internal static void Reset () {
 			held = previous = down = up = false;
 			keys.Clear ();
-			keysBefore.Clear ();
-			keysDown.Clear ();
 			touches = new Touch[0];
 			mousePosition = Vector3.zero;
 		}
@@ -612,7 +596,6 @@ namespace UnityEngine {
 	public static class Application {
 		public static RuntimePlatform platform { get; set; }
 		public static string loadedLevelName { get; internal set; }
-		public static bool isEditor { get { return false; } }
 
 		public static void LoadLevel (string name) {
 			Engine.RequestLoad (name);
@@ -652,14 +635,6 @@ namespace UnityEngine {
 			values [key] = value;
 		}
 
-		public static bool HasKey (string key) {
-			return values.ContainsKey (key);
-		}
-
-		public static void DeleteAll () {
-			values.Clear ();
-		}
-
 		/// <summary>Writes key=value lines to the host's file, if it names one.</summary>
 		public static void Save () {
 			if (Engine.PrefsFile != null)
@@ -690,10 +665,6 @@ namespace UnityEngine {
 			Engine.Write (message == null ? "Null" : message.ToString ());
 		}
 
-		public static void LogWarning (object message) {
-			Engine.Write ("Warning: " + message);
-		}
-
 		public static void LogError (object message) {
 			Engine.Write ("Error: " + message);
 		}
@@ -706,9 +677,6 @@ namespace UnityEngine {
 		}
 
 		public static void DrawRay (Vector3 start, Vector3 dir, Color color) {
-		}
-
-		public static void DrawLine (Vector3 start, Vector3 end) {
 		}
 	}
 

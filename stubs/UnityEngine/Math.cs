@@ -13,7 +13,6 @@ namespace UnityEngine {
 		public static Vector3 zero => new Vector3 (0f, 0f, 0f);
 		public static Vector3 one => new Vector3 (1f, 1f, 1f);
 		public static Vector3 up => new Vector3 (0f, 1f, 0f);
-		public static Vector3 down => new Vector3 (0f, -1f, 0f);
 		public static Vector3 left => new Vector3 (-1f, 0f, 0f);
 		public static Vector3 right => new Vector3 (1f, 0f, 0f);
 		public static Vector3 forward => new Vector3 (0f, 0f, 1f);
@@ -48,19 +47,8 @@ namespace UnityEngine {
 			}
 		}
 
-		public void Normalize () { this = normalized; }
-
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-
-		public static Vector3 Cross (Vector3 a, Vector3 b) {
-			return new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-		}
-
-		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) {
-			t = Mathf.Clamp01 (t);
-			return new Vector3 (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
 
 		public static Vector3 ClampMagnitude (Vector3 v, float maxLength) {
 			float sq = v.sqrMagnitude;
@@ -80,13 +68,6 @@ namespace UnityEngine {
 				return target;
 			float dist = (float)Math.Sqrt (sq);
 			return current + d / dist * maxDistanceDelta;
-		}
-
-		public static float Angle (Vector3 from, Vector3 to) {
-			double denom = Math.Sqrt ((double)from.sqrMagnitude * to.sqrMagnitude);
-			if (denom < 1E-15) return 0f;
-			double dot = Math.Clamp (Dot (from, to) / denom, -1.0, 1.0);
-			return (float)(Math.Acos (dot) * 180.0 / Math.PI);
 		}
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -117,21 +98,9 @@ namespace UnityEngine {
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 
 		public static Vector2 zero => new Vector2 (0f, 0f);
-		public static Vector2 one => new Vector2 (1f, 1f);
-		public static Vector2 up => new Vector2 (0f, 1f);
-		public static Vector2 right => new Vector2 (1f, 0f);
 
 		public float sqrMagnitude => x * x + y * y;
 		public float magnitude => (float)Math.Sqrt ((double)x * x + (double)y * y);
-
-		public Vector2 normalized {
-			get {
-				float m = magnitude;
-				return m > 1E-05f ? this / m : zero;
-			}
-		}
-
-		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
 
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
@@ -329,48 +298,24 @@ namespace UnityEngine {
 			return other is Quaternion q && x.Equals (q.x) && y.Equals (q.y) && z.Equals (q.z) && w.Equals (q.w);
 		}
 		public override int GetHashCode () { return x.GetHashCode () ^ (y.GetHashCode () << 2) ^ (z.GetHashCode () >> 2) ^ (w.GetHashCode () >> 1); }
-
-		public override string ToString () {
-			return string.Format (CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
-		}
 	}
 
 	public static class Mathf {
 		public const float PI = 3.14159274f;
 		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 57.29578f;
 		public const float Infinity = float.PositiveInfinity;
 		public static readonly float Epsilon = float.Epsilon;
 
 		public static float Abs (float f) { return Math.Abs (f); }
-		public static int Abs (int i) { return Math.Abs (i); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
-		public static int Min (int a, int b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
-		public static int Max (int a, int b) { return a > b ? a : b; }
 
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
-		public static float Clamp01 (float v) { return v < 0f ? 0f : v > 1f ? 1f : v; }
 
 		public static float Sin (float f) { return (float)Math.Sin (f); }
-		public static float Cos (float f) { return (float)Math.Cos (f); }
 		public static float Tan (float f) { return (float)Math.Tan (f); }
-		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
 		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
-		public static float Round (float f) { return (float)Math.Round (f); }
-		public static float Floor (float f) { return (float)Math.Floor (f); }
-		public static float Sign (float f) { return f >= 0f ? 1f : -1f; }
-
-		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
-
-		public static float Repeat (float t, float length) { return Clamp (t - Floor (t / length) * length, 0f, length); }
-
-		public static float MoveTowards (float current, float target, float maxDelta) {
-			if (Math.Abs (target - current) <= maxDelta) return target;
-			return current + Sign (target - current) * maxDelta;
-		}
 
 		public static bool Approximately (float a, float b) {
 			return Math.Abs (b - a) < Math.Max (1E-06f * Math.Max (Math.Abs (a), Math.Abs (b)), Epsilon * 8f);
@@ -426,9 +371,6 @@ namespace UnityEngine {
 			m_Distance = -Vector3.Dot (m_Normal, inPoint);
 		}
 
-		public Vector3 normal { get => m_Normal; set => m_Normal = value; }
-		public float distance { get => m_Distance; set => m_Distance = value; }
-
 		public void SetNormalAndPosition (Vector3 inNormal, Vector3 inPoint) {
 			m_Normal = inNormal.normalized;
 			m_Distance = -Vector3.Dot (m_Normal, inPoint);
@@ -454,12 +396,10 @@ namespace UnityEngine {
 			m_Direction = direction.normalized;
 		}
 
-		public Vector3 origin { get => m_Origin; set => m_Origin = value; }
-		public Vector3 direction { get => m_Direction; set => m_Direction = value.normalized; }
+		public Vector3 origin { get { return m_Origin; } }
+		public Vector3 direction { get { return m_Direction; } }
 
 		public Vector3 GetPoint (float distance) { return m_Origin + m_Direction * distance; }
-
-		public override string ToString () { return "Origin: " + m_Origin + ", Dir: " + m_Direction; }
 	}
 
 	public struct Rect {
@@ -469,18 +409,7 @@ namespace UnityEngine {
 			this.x = x; this.y = y; this.width = width; this.height = height;
 		}
 
-		public float xMin => x;
-		public float xMax => x + width;
-		public float yMin => y;
-		public float yMax => y + height;
-		public Vector2 center => new Vector2 (x + width / 2f, y + height / 2f);
-
-		public bool Contains (Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
-		public bool Contains (Vector3 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
-
-		public override string ToString () {
-			return string.Format (CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
-		}
+		public bool Contains (Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
 	}
 
 	public struct Color {
@@ -490,16 +419,8 @@ namespace UnityEngine {
 		public Color (float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1f; }
 
 		public static Color white => new Color (1f, 1f, 1f, 1f);
-		public static Color black => new Color (0f, 0f, 0f, 1f);
 		public static Color red => new Color (1f, 0f, 0f, 1f);
-		public static Color green => new Color (0f, 1f, 0f, 1f);
-		public static Color blue => new Color (0f, 0f, 1f, 1f);
 		public static Color cyan => new Color (0f, 1f, 1f, 1f);
-		public static Color yellow => new Color (1f, 0.921568632f, 0.0156862754f, 1f);
-		public static Color clear => new Color (0f, 0f, 0f, 0f);
-
-		public override string ToString () {
-			return string.Format (CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-		}
 	}
 }
+

@@ -147,7 +147,6 @@ namespace UnityEngine {
 		public Vector3 centerOfMass;
 		public float mass = 1f;
 		public bool isKinematic;
-		public bool useGravity = true;
 
 		public void AddForce (Vector3 force, ForceMode mode = ForceMode.Force) {
 			if (mode == ForceMode.Force)
@@ -232,7 +231,6 @@ namespace UnityEngine {
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public float depth;
 
 		public float aspect { get { return Screen.width / (float)Screen.height; } }
