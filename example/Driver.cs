@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// The host's input: one command a line (click, tap, drag, swipe, key, wait, call, show), each run
+/// The host's input: one command a line (click, tap, drag, swipe, key, wait, call, show, pause), each run
 /// on the engine's frames.
 /// </summary>
 public static class Driver {
@@ -77,6 +77,10 @@ public static class Driver {
 		case "show":
 			Console.WriteLine (Show (target));
 			break;
+		case "pause":
+			Engine.Pause (args [0] == "1");
+			Engine.Step ();
+			break;
 		default:
 			Console.WriteLine ("unknown command " + command);
 			break;
@@ -129,15 +133,19 @@ public static class Driver {
 			MethodInfo info = m.GetType ().GetMethods ().FirstOrDefault (x => x.Name == method && x.GetParameters ().Length == (arg == null ? 0 : 1));
 			if (info == null)
 				continue;
-			object[] values = new object[0];
-			if (arg != null) {
-				Type type = info.GetParameters () [0].ParameterType;
-				values = new[] { type == typeof(GameObject) ? Engine.Find (arg) : Convert.ChangeType (arg, type, CultureInfo.InvariantCulture) };
-			}
 			try {
-				info.Invoke (m, values);
+				object[] values = new object[0];
+				if (arg != null) {
+					Type type = info.GetParameters () [0].ParameterType;
+					values = new[] { type == typeof(GameObject) ? Engine.Find (arg) : Convert.ChangeType (arg, type, CultureInfo.InvariantCulture) };
+				}
+				object result = info.Invoke (m, values);
+				if (info.ReturnType != typeof(void))
+					Console.WriteLine (method + ": " + (result == null ? "null" : result is UnityEngine.Object ? ((UnityEngine.Object)result).name : result));
 			} catch (TargetInvocationException e) {
 				Debug.LogException (e.InnerException);
+			} catch (Exception e) {
+				Debug.LogError ("call " + method + ": " + e.Message);
 			}
 			return;
 		}
@@ -153,6 +161,14 @@ public static class Driver {
 		SpriteRenderer sprite = g.GetComponent<SpriteRenderer> ();
 		if (sprite != null && sprite.sprite != null)
 			line += " sprite=" + sprite.sprite.name;
+		Animation animation = g.GetComponent<Animation> ();
+		if (animation != null)
+			foreach (AnimationState state in animation)
+				if (state.enabled)
+					line += " playing=" + state.name;
+		Rigidbody body = g.GetComponent<Rigidbody> ();
+		if (body != null)
+			line += " centerOfMass=" + body.centerOfMass;
 		return line;
 	}
 }

@@ -42,7 +42,7 @@ namespace UnityEngine {
 	}
 
 	/// <summary>Plays clips that a scene adds; an event calls its method through SendMessage when playback passes its time.</summary>
-	public class Animation : Behaviour {
+	public class Animation : Behaviour, IEnumerable {
 		public AnimationClip clip;
 		public WrapMode wrapMode;
 		/// <summary>Plays the default clip when its object first becomes active; off unless a scene turns it on.</summary>
@@ -63,6 +63,10 @@ namespace UnityEngine {
 		}
 
 		public bool isPlaying { get { return states.Any (s => s.enabled); } }
+
+		public IEnumerator GetEnumerator () {
+			return states.GetEnumerator ();
+		}
 
 		public bool IsPlaying (string name) {
 			AnimationState s = this [name];
