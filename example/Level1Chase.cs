@@ -8,6 +8,7 @@ using UnityEngine;
 public static partial class Scenes {
 	const float ChaseSpeed = 15, ChaseEnd = 1500, ShifterGap = 200;
 	// Enemies per set of each level's group: one set for levels 1-5, one set per shifter trigger for 6-10.
+	// Level 5's enemies hit for 15, so that chase can end in "Crash"; the others hit for 5.
 	static readonly int[][] chaseSets = {
 		new[] { 4 }, new[] { 5 }, new[] { 6 }, new[] { 7 }, new[] { 8 },
 		new[] { 4, 4 }, new[] { 5, 5 }, new[] { 4, 4, 4 }, new[] { 5, 5, 5 }, new[] { 4, 4, 4, 4 }
@@ -93,7 +94,7 @@ public static partial class Scenes {
 			for (int s = 0; s < chaseSets [g].Length; s++) {
 				GameObject set = Make ("Set" + (g + 1) + "_" + (s + 1), group);
 				for (int k = 0; k < chaseSets [g] [s]; k++)
-					ChaseEnemy ("Enemy" + (g + 1) + "_" + (s + 1) + "_" + (k + 1), set, paths, ShifterGap * s - 22 - 25 * k);
+					ChaseEnemy ("Enemy" + (g + 1) + "_" + (s + 1) + "_" + (k + 1), set, paths, ShifterGap * s - 22 - 25 * k, g == 4 ? 15 : 5);
 				set.SetActive (s == 0);
 			}
 			Make ("Props", group);
@@ -158,15 +159,15 @@ public static partial class Scenes {
 		return hud;
 	}
 
-	static PathManager ChasePath (string name, GameObject parent, float from, float to) {
+	static PathManager ChasePath (string name, GameObject parent, float from, float to, float x = 0) {
 		GameObject path = Make (name, parent);
-		Make ("wp1", path, 0, 0, from);
-		Make ("wp2", path, 0, 0, to);
+		Make ("wp1", path, x, 0, from);
+		Make ("wp2", path, x, 0, to);
 		return path.AddComponent<PathManager> ();
 	}
 
 	/// <summary>Enemy > Body > CarCollider (EnemyCar) > tyres (EnemyTire), as PlayerController.shootOnThing climbs them.</summary>
-	static void ChaseEnemy (string name, GameObject set, GameObject paths, float z) {
+	static void ChaseEnemy (string name, GameObject set, GameObject paths, float z, int hitPower) {
 		GameObject e = Make (name, set, 0, 0, z);
 		e.AddComponent<Rigidbody> ().isKinematic = true;
 		hoMove move = e.AddComponent<hoMove> ();
@@ -175,7 +176,7 @@ public static partial class Scenes {
 		move.pathContainer = ChasePath ("Path" + name, paths, z, ChaseEnd + 100);
 		Enemy enemy = e.AddComponent<Enemy> ();
 		enemy.shootingRange = 25;
-		enemy.hitPower = 5;
+		enemy.hitPower = hitPower;
 		enemy.delayBetweenShoot = 1.5f;
 		GameObject body = Make ("Body", e);
 		GameObject carCollider = Make ("CarCollider", body);

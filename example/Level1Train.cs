@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// "Level_1", the train shooter around x = 20000: the train on its three followers along a node path
-/// running +z, the FPS rig on the engine, its guns, joystick, scope and zoom lever on the HUD, and the
-/// targets ahead of each level's start place.
+/// running +z, standing until its toggle starts it, the FPS rig on the engine, its guns, joystick, scope
+/// and zoom lever on the HUD, the targets ahead of each level's start place, and beside it each level's
+/// enemy troop in the first set of that level's enemies.
 /// </summary>
 public static partial class Scenes {
 	const float TrainX = 20000;
@@ -12,6 +13,7 @@ public static partial class Scenes {
 		GameObject train = Make ("Train", null, TrainX);
 		TrainController controller = train.AddComponent<TrainController> ();
 		controller.speed = 5;
+		controller.isStoped = true;
 		controller.turnSpeed = 90;
 		GameObject path = Make ("TrainPath", null, TrainX);
 		Transform[] nodes = new Transform[361];
@@ -19,8 +21,11 @@ public static partial class Scenes {
 			nodes [i] = Make ("TrainNode" + i, path, 0, 0, 10 * i).transform;
 		int[] starts = { 0, 0, 41, 41, 44, 124, 162, 271, 0, 41 };
 		controller.startLocations = new Transform[starts.Length];
-		for (int i = 0; i < starts.Length; i++)
+		for (int i = 0; i < starts.Length; i++) {
 			controller.startLocations [i] = Make ("TrainStart" + i, null, TrainX, 0, 10 * starts [i]).transform;
+			// Level 4's shooter rides the last bogie facing back: its troop stands behind the train.
+			EnemyTroop ("EnemyTroop" + (i + 1), enemyManager.transform.GetChild (i).GetChild (0).gameObject, TrainX + 12, 10 * starts [i] + (i == 4 ? -80 : 40));
+		}
 		controller.engineWayPoint = Follower ("TrainEngine", train, 0, nodes);
 		controller.bogie1WayPoint = Follower ("Bogie1", train, -20, nodes);
 		controller.bogie2WayPoint = Follower ("Bogie2", train, -40, nodes);
@@ -86,6 +91,26 @@ public static partial class Scenes {
 				Sprite ("ObjectiveLevel" + level + "Icon" + i, set, 0.4f * i);
 			set.SetActive (false);
 		}
+	}
+
+	/// <summary>An enemy troop beside the line, built as the chase's enemies: Enemy > TroopCollider (EnemyTroop) > Head.</summary>
+	static void EnemyTroop (string name, GameObject set, float x, float z) {
+		GameObject e = Make (name, set, x, 0, z);
+		e.AddComponent<Rigidbody> ().isKinematic = true;
+		hoMove move = e.AddComponent<hoMove> ();
+		move.speed = 1;
+		move.onStart = true;
+		move.pathContainer = ChasePath ("Path" + name, null, z, z + 10, x);
+		Enemy enemy = e.AddComponent<Enemy> ();
+		enemy.hitPower = 5;
+		GameObject body = Make ("TroopCollider", e, 0, 1.5f);
+		body.tag = "EnemyTroop";
+		Box (body, 2, 4, 1);
+		Make ("Head", body, 0, 1.5f);
+		enemy.externalGun = Make ("externalGun", e, 0, 2);
+		enemy.shootEffect = Sprite ("shootEffect", enemy.externalGun, 0, 0, 0.5f);
+		enemy.shootEffect.SetActive (false);
+		AddClip (e, "CarBlastAnimation", 0.5f, 0.2f, "updateTimeScale", 0.5f, "animationComplete");
 	}
 
 	static Way_Points Follower (string name, GameObject train, float z, Transform[] nodes) {

@@ -7,6 +7,13 @@ using UnityEngine;
 /// </summary>
 public static partial class Scenes {
 	const float TruckX = -20000;
+	// The HUD's checkpoint tags on each truck level's waypoints, in the order of LevelController's texts where one fits.
+	static readonly string[][] truckCheckpoints = {
+		new[] { "startPosition1", "endPosition" }, new[] { "gasStation", "sleepingPosition", "endPosition" },
+		new[] { "repairShop" }, new[] { "gasStation", "endPosition1" }, new[] { "repairShop", "gasStation", "endPosition2" },
+		new[] { "sleepingPosition" }, new[] { "gasStation", "endPosition" }, new[] { "repairShop", "gasStation", "endPosition" },
+		new[] { "gasStation" }, new[] { "gasStation", "sleepingPosition" }
+	};
 
 	static partial void Level1Truck () {
 		Camera hud = hudCamera.GetComponent<Camera> ();
@@ -15,9 +22,9 @@ public static partial class Scenes {
 		levels.hudCamera = hudCamera;
 		for (int n = 1; n <= 10; n++) {
 			GameObject level = Make ("TruckLevel" + n, levels.gameObject, 0, 0, n * 40);
-			Make ("StartPosition", level);
-			for (int k = 1; k <= 1 + n % 3; k++)
-				Make ("Level" + n + "Waypoint" + k, level, k * 5, 0, k * 10);
+			Make ("StartPosition", level).tag = "startPosition";
+			for (int k = 1; k <= truckCheckpoints [n - 1].Length; k++)
+				Make ("Level" + n + "Waypoint" + k, level, k * 5, 0, k * 10).tag = truckCheckpoints [n - 1] [k - 1];
 			if (n == 10)
 				Make ("Level10ClosedWaypoint", level, 0, 0, 30).SetActive (false);
 		}

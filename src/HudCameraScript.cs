@@ -140,6 +140,7 @@ public class HudCameraScript : MonoBehaviour
 		startTimer = new Timer ();
 		endTimer = new Timer ();
 		hornTimer = new Timer ();
+		checkListDialogOldPosition = checkListDialog.transform.position;
 		pauseResumeButton.GetComponent<DialogButton> ().TouchDown_Click_Event += new Action<GameObject> (pauseMenuButtonClicked);
 		pauseRestartButton.GetComponent<DialogButton> ().TouchDown_Click_Event += new Action<GameObject> (pauseMenuButtonClicked);
 		pauseMainMenuButton.GetComponent<DialogButton> ().TouchDown_Click_Event += new Action<GameObject> (pauseMenuButtonClicked);

@@ -111,6 +111,8 @@ public class JoyStickFPSController : MonoBehaviour {
 				enemyManager.updateEnemyHealth(hitPower, hit);
 			} else if(hit.collider.gameObject.tag == "Target") {
 				targetManager.targetHit(hit);
+				if(TargetManager.isObjectiveCompleted)
+					levelCompleted();
 			}
 		}
 	}

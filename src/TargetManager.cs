@@ -13,8 +13,7 @@ public class TargetManager : MonoBehaviour {
     public SoundManager sManager;
     public GameObject targetShotEffect;
    /// <summary>
-   /// Static, so it is shared across scene loads and is only ever set to true here; nothing shown
-   /// resets it when a new level starts.
+   /// Static, so it is shared across scene loads; Start sets it back to false when a level starts.
    /// </summary>
    public static bool isObjectiveCompleted = false;
     /// <summary>
@@ -41,6 +40,7 @@ public class TargetManager : MonoBehaviour {
     private int shotHitsOnTarget;
     // Use this for initialization
     void Start () {
+        isObjectiveCompleted = false;
         // Must run before the array allocation and loop below, because it fills totalTargets and
         // the per-level arrays they read.
         setObjectives();

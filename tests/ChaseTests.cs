@@ -50,9 +50,9 @@ public class ChaseTests {
 		Assert.False (Host.Get ("PlayerPath1").activeSelf);
 		Assert.InRange (Z ("PlayerCar"), 14, 16);
 		Assert.Equal (0, Host.Get ("PlayerCar").transform.position.x, 3);
-		Host.Do ("call PlayerCar ChangeSpeed 1000", "wait 1");
+		Host.Do ("wait 98");
 		Assert.False (Host.Logged ("scene: Game Over"));
-		Host.Do ("wait 1");
+		Host.Do ("wait 3");
 		AssertGameOver ("LevelComplete");
 	}
 
@@ -104,8 +104,8 @@ public class ChaseTests {
 		Assert.NotNull (first.transform.Find ("Bullet(Clone)"));
 		Assert.Equal (295f / 300, Host.Get ("healthBar").transform.localScale.x, 3);
 
-		first.hitPower = 400;
-		Host.Do ("wait 2.1");
+		Begin (5);
+		Host.Do ("wait 45");
 		AssertGameOver ("Crash");
 	}
 
@@ -187,12 +187,12 @@ public class ChaseTests {
 
 	[Fact]
 	public void ACheckpointRunsTheProgressBarThenTheObjectiveDialogsRoundTrip () {
-		Host.Load ("Level_1", 1);
+		Host.Load ("Level_1", 2);
 		Host.Do ("wait 4");
-		GameObject checkpoint = new GameObject ("ChaseCheckpoint") { tag = "gasStation" };
+		GameObject checkpoint = Host.Get ("Level2Waypoint1");
 		Transform dialog = Host.Get ("objectiveDialog").transform;
 		float rest = dialog.position.y;
-		Host.Do ("call HUDCamera showProgressBar ChaseCheckpoint", "call HUDCamera showProgressBar healthBar");
+		Host.Do ("call HUDCamera showProgressBar Level2Waypoint1", "call HUDCamera showProgressBar healthBar");
 		Assert.True (Host.Get ("progressBar").activeSelf);
 		Host.Do ("wait 2.1");
 		Assert.True (Hud.gasStation);
@@ -206,5 +206,27 @@ public class ChaseTests {
 		Assert.False (Host.Get ("objectiveCheck").activeSelf);
 		Assert.Equal (rest, dialog.position.y, 2);
 		Assert.Equal ("Current Objective Achieved", Host.Get<TextMesh> ("objectiveText").text);
+	}
+
+	[Fact]
+	public void TheTruckLevelsStartPositionsCheckInAndStartTheTruck () {
+		Host.Load ("Level_1", 1);
+		Host.Do ("wait 4", "call HUDCamera showProgressBar StartPosition", "wait 2.2");
+		Assert.True (Hud.startPosition && Host.Get ("objectiveCheck").activeSelf);
+		Assert.False (Host.Get ("TruckLevel1").transform.Find ("StartPosition").gameObject.activeSelf);
+		Host.Do ("call HUDCamera showProgressBar Level1Waypoint1", "wait 2.2");
+		Assert.True (Host.Logged ("Start Animation of Truck") && Hud.startTimer.isStarted);
+		Assert.False (Host.Get ("Level1Waypoint1").activeSelf);
+	}
+
+	[Fact]
+	public void TheChecklistSlidesUpOnTheHudAndBackBelowIt () {
+		Host.Load ("Level_1", 1);
+		Transform checklist = Host.Get ("checkListDialog").transform;
+		float rest = checklist.position.y;
+		Host.Do ("wait 4", "call HUDCamera showGasStationDialog", "wait 4.6");
+		Assert.Equal (rest + 5, checklist.position.y, 2);
+		Host.Do ("wait 2.5");
+		Assert.Equal (rest - 5, checklist.position.y, 2);
 	}
 }

@@ -27,12 +27,15 @@ public class TrainTests {
 		Transform engine = Host.Get ("TrainEngine").transform;
 		Assert.Equal (410f, engine.position.z, 2);
 		Assert.Equal (41, Host.Get<Way_Points> ("Bogie2").currentNodeIndex);
-		Host.Do ("wait 4", "call FPSRig toggleTrainStart", "wait 1");
+		Host.Do ("wait 4");
+		Assert.Equal (410f, engine.position.z, 2);
+		Host.Do ("call FPSRig toggleTrainStart", "wait 1");
+		Assert.Equal (415f, engine.position.z, 0);
+		Host.Do ("call FPSRig toggleTrainStart", "wait 1");
 		float stopped = engine.position.z;
 		Host.Do ("wait 1");
 		Assert.Equal (stopped, engine.position.z);
-		Host.Do ("call FPSRig toggleTrainStart", "wait 1");
-		Assert.Equal (stopped + 5, engine.position.z, 0);
+		Host.Do ("call FPSRig toggleTrainStart");
 		engine.position = Host.Get ("TrainNode80").transform.position;
 		engine.GetComponent<Way_Points> ().currentNodeIndex = 81;
 		Host.Do ("wait 1");
@@ -80,6 +83,7 @@ public class TrainTests {
 		Assert.Equal ("Crash", PlayerPrefs.GetString ("GameOver"));
 		Load (1);
 		TargetManager.isObjectiveCompleted = true;
+		Rig.rotation = Quaternion.Euler (0, 60, 0);
 		for (int i = 0; i < 20; i++)
 			Host.Do ("call FPSRig shoot");
 		Assert.Equal ("Level_1", Application.loadedLevelName);
@@ -100,20 +104,23 @@ public class TrainTests {
 	}
 
 	[Fact]
-	public void AnEnemyInRangeLosesHitPower () {
+	public void TheLevelsTroopInRangeLosesHitPowerAndItsDeathCountsAKill () {
 		Load (1);
-		GameObject troop = new GameObject ("Troop") { tag = "EnemyTroop" };
-		Scenes.Box (troop, 4, 4, 1);
-		new GameObject ("TroopBody").transform.parent = troop.transform;
-		Enemy enemy = troop.AddComponent<Enemy> ();
-		enemy.enabled = false;
-		enemy.life = 300;
-		troop.transform.position = Host.Get ("CrossHair").transform.position + Vector3.forward * 2010;
+		Host.Do ("click beginButton");
+		Enemy troop = Host.Get<Enemy> ("EnemyTroop1");
+		Transform body = troop.transform.GetChild (0);
+		Rig.LookAt (body.position);
+		Vector3 place = troop.transform.position;
+		troop.transform.position = Rig.position + Rig.forward * 2010 - body.localPosition;
 		Host.Do ("call FPSRig shoot");
-		Assert.Equal (300, enemy.life);
-		troop.transform.position = Host.Get ("CrossHair").transform.position + Vector3.forward * 50;
+		Assert.Equal (100, troop.life);
+		troop.transform.position = place;
 		Host.Do ("call FPSRig shoot");
-		Assert.Equal (200, enemy.life);
+		Assert.True (Host.Logged ("TroopCollider    Distance :"));
+		Assert.True (troop == null || troop.life == 0);
+		Assert.True (Host.Logged ("play one shot blast") && Host.Get ("Explosion(Clone)") != null);
+		Host.Do ("call Enemy1_1_1 UpdateLife 500", "call Enemy1_1_2 UpdateLife 500", "call Enemy1_1_3 UpdateLife 500", "wait 0.1");
+		Assert.Equal ("LevelComplete", PlayerPrefs.GetString ("GameOver"));
 	}
 
 	[Fact]
@@ -163,13 +170,30 @@ public class TrainTests {
 		Host.Do ("wait 1");
 		Assert.Equal ("+150", score.text);
 		Assert.True (score.transform.position.y > y);
+		Host.Do ("wait 2");
+		Assert.True (score == null);
 		foreach (GameObject target in targets.Skip (1)) {
 			Aim (target);
 			Host.Do ("call FPSRig shoot");
 		}
-		Assert.True (Host.Logged ("Level Completed") && TargetManager.isObjectiveCompleted);
-		Host.Do ("wait 2");
-		Assert.True (score == null);
+		Assert.True (Host.Logged ("Level Completed") && Host.Logged ("scene: Game Over"));
+		Assert.Equal ("LevelComplete", PlayerPrefs.GetString ("GameOver"));
+	}
+
+	[Fact]
+	public void ARestartAfterACompletedObjectiveStartsItOpen () {
+		Load (1);
+		foreach (GameObject target in Targets ()) {
+			Aim (target);
+			Host.Do ("call FPSRig shoot");
+		}
+		Host.Do ("click restartButton", "wait 4");
+		TextMesh count = Host.Get<TextMesh> ("BulletCount");
+		Rig.rotation = Quaternion.Euler (0, 60, 0);
+		for (int i = 0; i < 20; i++)
+			Host.Do ("call FPSRig shoot");
+		Assert.Equal ("20/20", count.text);
+		Assert.Equal ("Crash", PlayerPrefs.GetString ("GameOver"));
 	}
 
 	[Fact]
