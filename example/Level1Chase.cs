@@ -168,17 +168,11 @@ public static partial class Scenes {
 
 	/// <summary>Enemy > Body > CarCollider (EnemyCar) > tyres (EnemyTire), as PlayerController.shootOnThing climbs them.</summary>
 	static void ChaseEnemy (string name, GameObject set, GameObject paths, float z, int hitPower) {
-		GameObject e = Make (name, set, 0, 0, z);
-		e.AddComponent<Rigidbody> ().isKinematic = true;
-		hoMove move = e.AddComponent<hoMove> ();
-		move.speed = 30;
-		move.onStart = true;
-		move.pathContainer = ChasePath ("Path" + name, paths, z, ChaseEnd + 100);
-		Enemy enemy = e.AddComponent<Enemy> ();
+		Enemy enemy = EnemyOnPath (name, set, ChasePath ("Path" + name, paths, z, ChaseEnd + 100), 0, z, 30);
 		enemy.shootingRange = 25;
 		enemy.hitPower = hitPower;
 		enemy.delayBetweenShoot = 1.5f;
-		GameObject body = Make ("Body", e);
+		GameObject body = Make ("Body", enemy.gameObject);
 		GameObject carCollider = Make ("CarCollider", body);
 		carCollider.tag = "EnemyCar";
 		Box (carCollider, 2, 1.2f, 4).center = new Vector3 (0, 0.9f, 0);
@@ -187,9 +181,21 @@ public static partial class Scenes {
 			tyre.tag = "EnemyTire";
 			Box (tyre, 0.4f, 0.7f, 0.7f);
 		}
+	}
+
+	/// <summary>An enemy in its set, three levels below the EnemyManager: moving on its path, its gun with the shot effect, its blast clip.</summary>
+	static Enemy EnemyOnPath (string name, GameObject set, PathManager path, float x, float z, float speed) {
+		GameObject e = Make (name, set, x, 0, z);
+		e.AddComponent<Rigidbody> ().isKinematic = true;
+		hoMove move = e.AddComponent<hoMove> ();
+		move.speed = speed;
+		move.onStart = true;
+		move.pathContainer = path;
+		Enemy enemy = e.AddComponent<Enemy> ();
 		enemy.externalGun = Make ("externalGun", e, 0, 2);
 		enemy.shootEffect = Sprite ("shootEffect", enemy.externalGun, 0, 0, 0.5f);
 		enemy.shootEffect.SetActive (false);
 		AddClip (e, "CarBlastAnimation", 0.5f, 0.2f, "updateTimeScale", 0.5f, "animationComplete");
+		return enemy;
 	}
 }

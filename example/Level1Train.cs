@@ -95,22 +95,11 @@ public static partial class Scenes {
 
 	/// <summary>An enemy troop beside the line, built as the chase's enemies: Enemy > TroopCollider (EnemyTroop) > Head.</summary>
 	static void EnemyTroop (string name, GameObject set, float x, float z) {
-		GameObject e = Make (name, set, x, 0, z);
-		e.AddComponent<Rigidbody> ().isKinematic = true;
-		hoMove move = e.AddComponent<hoMove> ();
-		move.speed = 1;
-		move.onStart = true;
-		move.pathContainer = ChasePath ("Path" + name, null, z, z + 10, x);
-		Enemy enemy = e.AddComponent<Enemy> ();
-		enemy.hitPower = 5;
-		GameObject body = Make ("TroopCollider", e, 0, 1.5f);
+		Enemy enemy = EnemyOnPath (name, set, ChasePath ("Path" + name, null, z, z + 10, x), x, z, 1);
+		GameObject body = Make ("TroopCollider", enemy.gameObject, 0, 1.5f);
 		body.tag = "EnemyTroop";
 		Box (body, 2, 4, 1);
 		Make ("Head", body, 0, 1.5f);
-		enemy.externalGun = Make ("externalGun", e, 0, 2);
-		enemy.shootEffect = Sprite ("shootEffect", enemy.externalGun, 0, 0, 0.5f);
-		enemy.shootEffect.SetActive (false);
-		AddClip (e, "CarBlastAnimation", 0.5f, 0.2f, "updateTimeScale", 0.5f, "animationComplete");
 	}
 
 	static Way_Points Follower (string name, GameObject train, float z, Transform[] nodes) {

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The start: the host that loads "Main Menu" (or the scene named as the argument, on the platform
-/// named as the second), runs frames and feeds the commands read from stdin, then runs on for a few seconds and stops.
+/// named as the second), runs frames and feeds the commands read from stdin, then runs on for a few
+/// seconds and stops.
 /// </summary>
 public static class Program {
 	public static void Main (string[] args) {
