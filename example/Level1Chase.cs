@@ -6,7 +6,7 @@ using UnityEngine;
 /// x = 0; the shooter aims backwards at the enemies that chase the car.
 /// </summary>
 public static partial class Scenes {
-	const float ChaseSpeed = 15, ChaseEnd = 1500, ShifterGap = 200;
+	const float ChaseSpeed = 15, ChaseEnd = 1350, ShifterGap = 200;
 	// Enemies per set of each level's group: one set for levels 1-5, one set per shifter trigger for 6-10.
 	// Level 5's enemies hit for 15, so that chase can end in "Crash"; the others hit for 5.
 	static readonly int[][] chaseSets = {

@@ -9,10 +9,10 @@ public static partial class Scenes {
 	const float TruckX = -20000;
 	// The HUD's checkpoint tags on each truck level's waypoints, in the order of LevelController's texts where one fits.
 	static readonly string[][] truckCheckpoints = {
-		new[] { "startPosition1", "endPosition" }, new[] { "gasStation", "sleepingPosition", "endPosition" },
-		new[] { "repairShop" }, new[] { "gasStation", "endPosition1" }, new[] { "repairShop", "gasStation", "endPosition2" },
-		new[] { "sleepingPosition" }, new[] { "gasStation", "endPosition" }, new[] { "repairShop", "gasStation", "endPosition" },
-		new[] { "gasStation" }, new[] { "gasStation", "sleepingPosition" }
+		new[] { "startPosition1", "gasStation" }, new[] { "endPosition" }, new[] { "gasStation", "sleepingPosition", "endPosition" },
+		new[] { "repairShop", "endPosition1" }, new[] { "gasStation", "endPosition2" }, new[] { "repairShop", "gasStation" },
+		new[] { "sleepingPosition", "endPosition" }, new[] { "gasStation", "endPosition" }, new[] { "repairShop", "gasStation", "endPosition" },
+		new[] { "gasStation", "sleepingPosition" }
 	};
 
 	static partial void Level1Truck () {
@@ -71,8 +71,7 @@ public static partial class Scenes {
 		drag.outButton = hudScript.breakButton;
 		drag.playerAnimationController = shooter.playerAnimationController;
 
-		Scope scope = mainCamera.AddComponent<Scope> ();
-		scope.xDivider = scope.yDivider = 0.02f;
+		mainCamera.AddComponent<Scope> ();
 
 		GameObject calvorio = Make ("Calvorio", null, TruckX + 50, 0, 0);
 		Box (calvorio, 1, 1, 1);

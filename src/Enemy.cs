@@ -62,9 +62,9 @@ public class Enemy : MonoBehaviour {
 			return;
 		
 		//Start pointer from the enemy prefab
-		Ray ray = new Ray(transform.localPosition + transform.TransformDirection(new Vector3(0f, 0.8f, 2.5f)), transform.TransformDirection(Vector3.forward));
+		Ray ray = new Ray(transform.position + transform.TransformDirection(new Vector3(0f, 0.8f, 2.5f)), transform.TransformDirection(Vector3.forward));
 		
-		Debug.DrawRay(transform.localPosition + transform.TransformDirection(new Vector3(0f, 0.8f, 2.5f)), transform.TransformDirection(Vector3.forward) * 20);
+		Debug.DrawRay(transform.position + transform.TransformDirection(new Vector3(0f, 0.8f, 2.5f)), transform.TransformDirection(Vector3.forward) * 20);
 		
 		RaycastHit hit;
 		bool isBlocked = false;

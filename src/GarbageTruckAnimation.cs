@@ -19,7 +19,7 @@ public class GarbageTruckAnimation : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (lowerLifterStand) {
-			float angle = lifter.transform.rotation.x - Time.deltaTime * lifterAngle;
+			float angle = - Time.deltaTime * lifterAngle;
 			// Euler x wraps between 0 and 360; the lifter keeps tilting until x falls to 270 or
 			// below.
 			if (lifter.transform.rotation.eulerAngles.x > 270)
@@ -29,7 +29,7 @@ public class GarbageTruckAnimation : MonoBehaviour {
 				lifterStandLowered = true;
 			}
 		} else if (lifterStandLowered && lowerShutter) {
-			float closeShutter = shutter.transform.rotation.x + Time.deltaTime * shutterAngle;
+			float closeShutter = Time.deltaTime * shutterAngle;
 			Debug.Log ("Shutter Angle : " + shutter.transform.eulerAngles.x);
 			// The shutter keeps turning while x is below 100 or above 331, passing through 0, and
 			// stops once x lands between 100 and 331.
@@ -40,7 +40,7 @@ public class GarbageTruckAnimation : MonoBehaviour {
 				shutterLowered = true;
 			}
 		} else if (lowerTruckBody || shutterLowered) {
-			float truckBodyLower = body.transform.rotation.x - Time.deltaTime * truckBodyAngle;
+			float truckBodyLower = - Time.deltaTime * truckBodyAngle;
 			Debug.Log ("TruckBody Angle : " + body.transform.eulerAngles.x);
 			// The body stops turning once x reaches 300. The branch is still entered every frame
 			// after that.

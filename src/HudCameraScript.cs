@@ -269,7 +269,7 @@ public class HudCameraScript : MonoBehaviour
 			mytime = mytime - Time.deltaTime;
 			if (!gameOver) {
 				// The extra deltaTime subtraction puts the bar one frame ahead of mytime. With
-				// totalTime 10000 and 4000 seconds left, the bar is about 0.4, which gives an
+				// totalTime 100 and 40 seconds left, the bar is about 0.4, which gives an
 				// earning of 120.
 				timeBarValue  = (mytime - Time.deltaTime) / totalTime;
 			}
@@ -841,7 +841,5 @@ public class HudCameraScript : MonoBehaviour
 			break;
 
 		}
-
-		mytime = 10000;
 	}
 }

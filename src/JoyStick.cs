@@ -150,7 +150,7 @@ public class JoyStick : MonoBehaviour
 
 					//When finger is removed from the screen
 					//bar automatically resist towards original position.
-					if (Input.GetTouch (i).phase == TouchPhase.Ended) {
+					if (Input.GetTouch (i).phase == TouchPhase.Ended || Input.GetTouch (i).phase == TouchPhase.Canceled) {
 						if (Input.GetTouch (i).fingerId == fingerId) {
 							OnMouseUpEvent (Input.GetTouch (i).position);
 							// Release resets fingerId so a new touch can take over.

@@ -183,9 +183,9 @@ public class LevelController : MonoBehaviour {
 
 	public void initTexts()
 	{
-		// Switches on currentLevel directly, not currentLevel-1. Any value outside 0–14 leaves
+		// The pref is 1-based like levels[], so level N takes case N-1. A level outside 1–15 leaves
 		// texts unset.
-		switch (currentLevel) {
+		switch (currentLevel - 1) {
 		case 0:
 			texts = new string[1];
 			texts[0] = "Drive to Fuel Depot to Get Fuel";

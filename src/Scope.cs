@@ -27,8 +27,8 @@ public class Scope : MonoBehaviour {
 
 		Debug.DrawRay(transform.position, transform.forward * 100, Color.cyan);
 
-		idleX = Mathf.Sin (Time.time * swayDelayX) * xDivider;
-		idleY = Mathf.Sin (Time.time * swayDelayY) * yDivider;
+		idleX = Mathf.Sin (Time.time * swayDelayX) / xDivider;
+		idleY = Mathf.Sin (Time.time * swayDelayY) / yDivider;
 
 		camera.transform.localEulerAngles = new Vector3(camera.transform.localEulerAngles.x + idleX, camera.transform.localEulerAngles.y + idleY, camera.transform.localEulerAngles.z);
 	

@@ -18,6 +18,7 @@ public class ScopeZoomHandler : MonoBehaviour {
 	private Ray ray;
 	private RaycastHit hit;
 	private int fingerIndex = -1;
+	private bool leverHeld;
 
 	void OnEnable(){
 		if (Lever != null) {
@@ -90,9 +91,10 @@ public class ScopeZoomHandler : MonoBehaviour {
 
 			if (Input.GetMouseButtonDown(0))
 			{
+				leverHeld = Physics.Raycast (ray, out hit) && hit.collider.transform == Lever;
 				OnTouchDown(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
 			}
-			else if (Input.GetMouseButton(0))
+			else if (Input.GetMouseButton(0) && leverHeld)
 			{
 				OnTouchMoved(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
 			}

@@ -42,13 +42,6 @@ public class TouchDragSetting : MonoBehaviour {
                     fingerId = -1;
                 }
             }
-            // Runs for every moving touch, including button touches, so the tracked finger rotates
-            // the camera twice per frame.
-            if (touch.phase == TouchPhase.Moved)
-            {
-             
-                cameraRotation(touch.deltaPosition);
-            }
         }
 	}
     void cameraRotation(Vector2 deltaPosition)
@@ -57,8 +50,6 @@ public class TouchDragSetting : MonoBehaviour {
         // Rotates in world space, where a drag up pitches the view up and a drag sideways yaws it;
         // this can bring in roll, which the block below removes.
         transform.Rotate(new Vector3(-deltaPosition.y, deltaPosition.x, 0) * speed * Time.deltaTime, Space.World);
-        // The clamping runs only when roll is present; otherwise the angles are left unclamped.
-        if (transform.localEulerAngles.z != 0)
         {
             Vector3 temp = transform.localEulerAngles;
             // Yaw stays within 140 to 220 degrees, an 80 degree arc centred on facing backwards.

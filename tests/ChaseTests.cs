@@ -50,7 +50,7 @@ public class ChaseTests {
 		Assert.False (Host.Get ("PlayerPath1").activeSelf);
 		Assert.InRange (Z ("PlayerCar"), 14, 16);
 		Assert.Equal (0, Host.Get ("PlayerCar").transform.position.x, 3);
-		Host.Do ("wait 98");
+		Host.Do ("wait 88");
 		Assert.False (Host.Logged ("scene: Game Over"));
 		Host.Do ("wait 3");
 		AssertGameOver ("LevelComplete");
@@ -89,6 +89,11 @@ public class ChaseTests {
 	[Fact]
 	public void EnemiesSlowWhenBlockedKeepPaceNearThePlayerAndShootItDown () {
 		Begin (1);
+		// The set stands apart from its enemies, so their local places are not their places in the world.
+		Transform set = Host.Get ("Set1_1").transform;
+		set.position = new Vector3 (30, 0, 0);
+		for (int i = 0; i < set.childCount; i++)
+			set.GetChild (i).position -= new Vector3 (30, 0, 0);
 		HashSet<float> second = new HashSet<float> ();
 		for (int i = 0; i < 45; i++) {
 			Engine.Step ();
@@ -129,6 +134,7 @@ public class ChaseTests {
 	public void TimeBarGivesTheEarningBandsAndRunningOutIsTimeUp () {
 		Host.Load ("Level_1", 1);
 		HudCameraScript hud = Hud;
+		Assert.Equal (100, hud.totalTime);
 		foreach (float[] band in new[] { new[] { 0.9f, 200 }, new[] { 0.6f, 150 }, new[] { 0.4f, 120 }, new[] { 0.2f, 90 } }) {
 			hud.mytime = hud.totalTime * band [0];
 			Engine.Step ();
@@ -187,12 +193,12 @@ public class ChaseTests {
 
 	[Fact]
 	public void ACheckpointRunsTheProgressBarThenTheObjectiveDialogsRoundTrip () {
-		Host.Load ("Level_1", 2);
+		Host.Load ("Level_1", 3);
 		Host.Do ("wait 4");
-		GameObject checkpoint = Host.Get ("Level2Waypoint1");
+		GameObject checkpoint = Host.Get ("Level3Waypoint1");
 		Transform dialog = Host.Get ("objectiveDialog").transform;
 		float rest = dialog.position.y;
-		Host.Do ("call HUDCamera showProgressBar Level2Waypoint1", "call HUDCamera showProgressBar healthBar");
+		Host.Do ("call HUDCamera showProgressBar Level3Waypoint1", "call HUDCamera showProgressBar healthBar");
 		Assert.True (Host.Get ("progressBar").activeSelf);
 		Host.Do ("wait 2.1");
 		Assert.True (Hud.gasStation);

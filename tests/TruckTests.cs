@@ -23,16 +23,16 @@ public class TruckTests {
 
 	[Fact]
 	public void TruckLevelShowsItsLayoutItsWaypointsOneAtATimeAndItsTexts () {
-		Host.Load ("Level_1", 2);
+		Host.Load ("Level_1", 3);
 		LevelController levels = Host.Get<LevelController> ("LevelController");
-		Assert.Equal (new[] { 2 }, Enumerable.Range (1, 10).Where (n => Active ("TruckLevel" + n)));
+		Assert.Equal (new[] { 3 }, Enumerable.Range (1, 10).Where (n => Active ("TruckLevel" + n)));
 		Assert.True (Host.Logged ("Way Point Length = 3"));
-		Assert.True (Active ("Level2Waypoint1") && !Active ("Level2Waypoint2") && !Active ("Level2Waypoint3"));
+		Assert.True (Active ("Level3Waypoint1") && !Active ("Level3Waypoint2") && !Active ("Level3Waypoint3"));
 		Host.Do ("call LevelController enableNextObjective");
-		Assert.True (Active ("Level2Waypoint1") && Active ("Level2Waypoint2") && !Active ("Level2Waypoint3"));
+		Assert.True (Active ("Level3Waypoint1") && Active ("Level3Waypoint2") && !Active ("Level3Waypoint3"));
 		Host.Do ("call LevelController enableNextObjective", "call LevelController enableNextObjective");
 		Assert.Equal (2, levels.waypointIndex);
-		Assert.Same (Host.Get ("Level2Waypoint3"), levels.getCurrentWaypoint ());
+		Assert.Same (Host.Get ("Level3Waypoint3"), levels.getCurrentWaypoint ());
 		Assert.False (levels.isComplete);
 		Host.Do ("call LevelController initTexts");
 		Assert.Equal ("Drive to Fuel Depot to Get Fuel", levels.getNextText ());
@@ -55,12 +55,14 @@ public class TruckTests {
 		Host.Load ("Level_1");
 		string[] parts = { "Lifter", "Shutter", "TruckBody" };
 		int[] first = new int[3], last = new int[3];
+		float[] degreesASecond = { 90, 120, 60 };
 		Quaternion[] before = parts.Select (p => Host.Get (p).transform.rotation).ToArray ();
 		for (int frame = 1; frame <= 300; frame++) {
 			Engine.Step ();
 			for (int i = 0; i < 3; i++) {
 				Quaternion now = Host.Get (parts [i]).transform.rotation;
 				if (Quaternion.Angle (now, before [i]) > 1e-3f) {
+					Assert.Equal (degreesASecond [i] * Time.deltaTime, Quaternion.Angle (now, before [i]), 0.1f);
 					first [i] = first [i] == 0 ? frame : first [i];
 					last [i] = frame;
 				}
@@ -110,7 +112,9 @@ public class TruckTests {
 		Host.Do ("click beginButton");
 		Transform aim = Host.Get ("objectForRotation").transform, front = Host.Get ("FrontViewCamera").transform;
 		AnimationState armClip = Host.Get<Animation> ("Shooter") ["Arm"];
-		Host.Do ("swipe 600 300");
+		Host.Do ("swipe 60 0");
+		Assert.Equal (200, aim.localEulerAngles.y, 1);
+		Host.Do ("swipe 600 0");
 		Assert.Equal (220, aim.localEulerAngles.y, 1);
 		Assert.Equal (1, armClip.normalizedTime, 3);
 		Host.Do ("swipe -3000 -300");
