@@ -53,8 +53,7 @@ public class PlayerController : MonoBehaviour {
 		// All shifters are switched off first so at most one is active. Levels 5 to 9 map to
 		// shifters 0 to 4; every other level gets none.
 		for(int i=0;i<setShifters.Length;i++)	setShifters[i].SetActive(false); 
-		int lloo = GameConstants.levelNo;
-		switch(lloo)
+		switch(GameConstants.levelNo)
 		{
 		case 5:
 			setShifters[0].SetActive(true);
@@ -156,10 +155,10 @@ public class PlayerController : MonoBehaviour {
 
 		// Reach is shootRange times 50, e.g. shootRange 10 gives 500 units.
 		if (Physics.Raycast (ray,out hit, shootRange*powerController)) {
-			GameObject gameObject;
+			GameObject hitObject;
 			float distance;
-			gameObject = hit.collider.transform.gameObject;
-			distance = Vector3.Distance(hit.point,gameObject.transform.position);
+			hitObject = hit.collider.transform.gameObject;
+			distance = Vector3.Distance(hit.point,hitObject.transform.position);
 			Debug.Log(hit.collider.gameObject.name+"    Distance :   "+distance) ;
 			shootOnThing(hit);
 		}
