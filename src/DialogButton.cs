@@ -50,7 +50,7 @@ public class DialogButton : MonoBehaviour
 		// return to the adjusted size.
 		px = transform.localScale.x;
 		py = transform.localScale.y;
-		render = (SpriteRenderer)gameObject.GetComponent<SpriteRenderer> ().renderer;
+		render = gameObject.GetComponent<SpriteRenderer> ();
 	}
 	
 	public void SetActive (bool s)

@@ -203,7 +203,7 @@ public class JoyStick : MonoBehaviour
 		plane.SetNormalAndPosition(_camera.transform.forward, transform.position);
 		
 		//Reference from camera to list
-		Ray _ray = _camera.ScreenPointToRay((Vector3)touch);
+		Ray _ray = _camera.ScreenPointToRay(touch);
 		
 		//Distance form camera
 		float dista;
@@ -222,7 +222,7 @@ public class JoyStick : MonoBehaviour
 	void OnMouseDragEvent(Vector2 touch)
 	{
 		//Clear the previous position of object
-		Ray _ray = _camera.ScreenPointToRay((Vector3)touch);
+		Ray _ray = _camera.ScreenPointToRay(touch);
 		
 		float dist;
 		plane.Raycast(_ray, out dist);

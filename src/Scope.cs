@@ -23,7 +23,7 @@ public class Scope : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		Vector3 mPos = camera.WorldToScreenPoint (new Vector3 (this.transform.position.x, this.transform.position.y, this.transform.position.z));
+		Vector3 mPos = camera.WorldToScreenPoint (transform.position);
 
 		Debug.DrawRay(transform.position, transform.forward * 100, Color.cyan);
 

@@ -30,7 +30,7 @@ public class ScopeZoomHandler : MonoBehaviour {
 	
 	void Start()
 	{
-		LeverScreenPosition = HudCamera.WorldToScreenPoint(new Vector3 (Lever.position.x, Lever.position.y, Lever.position.z));
+		LeverScreenPosition = HudCamera.WorldToScreenPoint(Lever.position);
 
 		zoomPercentage = 60f - gManager.getScopePower ();
 

@@ -151,7 +151,6 @@ namespace UnityEngine {
 		public Animation animation { get { return GetComponent<Animation> (); } }
 		public AudioSource audio { get { return GetComponent<AudioSource> (); } }
 		public Collider collider { get { return GetComponent<Collider> (); } }
-		public Renderer renderer { get { return GetComponent<Renderer> (); } }
 		public Camera camera { get { return GetComponent<Camera> (); } }
 
 		public void SendMessage (string methodName) {
@@ -181,7 +180,6 @@ namespace UnityEngine {
 		public Animation animation { get { return gameObject.animation; } }
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Collider collider { get { return gameObject.collider; } }
-		public Renderer renderer { get { return gameObject.renderer; } }
 		public Camera camera { get { return gameObject.camera; } }
 
 		public T GetComponent<T> () where T : class {
