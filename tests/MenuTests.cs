@@ -33,7 +33,6 @@ public class MenuTests {
 		return Host.Get (name).transform.position.y;
 	}
 
-	// Job 2
 	[Fact]
 	public void RemoveAdsNeedsAPaidPurchase () {
 		Host.Load ("Main Menu");
@@ -49,7 +48,6 @@ public class MenuTests {
 		Assert.Empty (GoogleIAB.consumed);
 	}
 
-	// Job 3
 	[Fact]
 	public void LevelSelectionLocksAboveTheUnlockedLevelAndDrives () {
 		Host.Load ("Main Menu");
@@ -93,7 +91,6 @@ public class MenuTests {
 		Assert.Equal ("Main Menu", Application.loadedLevelName);
 	}
 
-	// Job 15
 	[Fact]
 	public void LevelCompleteTypesVictoryUnlocksTheNextAndAsksForARating () {
 		GameOver ("LevelComplete", 2, 2, 2);
@@ -134,7 +131,6 @@ public class MenuTests {
 		Assert.Equal (rate ? 0f : -5f, Y ("dialog"), 3);
 	}
 
-	// Job 16
 	[Theory]
 	[InlineData ("restartButton", 4, "Level_1", 4)]
 	[InlineData ("nextButton", 4, "Level_1", 5)]
@@ -166,7 +162,6 @@ public class MenuTests {
 		Assert.Equal ("Game Over", Application.loadedLevelName);
 	}
 
-	// Job 17
 	[Fact]
 	public void StoreShowsPricesRefusesUnpaidPacksAndGoesBack () {
 		Host.Load ("Store");
@@ -196,7 +191,6 @@ public class MenuTests {
 		Assert.True (Host.Logged ("'GunSelection'"));
 	}
 
-	// Job 24
 	[Fact]
 	public void DialogButtonClicksOnlyOnAReleaseOverItself () {
 		Host.Load ("Main Menu");
@@ -225,7 +219,6 @@ public class MenuTests {
 		Assert.True (Host.Logged ("'GunSelection'"));
 	}
 
-	// Job 25
 	[Fact]
 	public void AndroidMenuMakesTheBannerOnceAndPauseClosesAnalytics () {
 		Load ("Main Menu", () => Application.platform = RuntimePlatform.Android);
